@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using LagMeter;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
