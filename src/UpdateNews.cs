@@ -15,7 +15,7 @@ namespace LagMeter
 		private System.Windows.Forms.RichTextBox richTextBoxMessage;
 		private System.Windows.Forms.RichTextBox richTextBoxVersionText;
 		private System.Windows.Forms.Label labelMessage;
-		private System.Windows.Forms.Label labelVersonText;
+		private System.Windows.Forms.Label labelVersionText;
 		private System.Windows.Forms.Label labelLatestVersion;
 		private System.Windows.Forms.Label labelUpToDate;
 		private System.Windows.Forms.Label labelDownload;
@@ -77,7 +77,7 @@ namespace LagMeter
 			this.richTextBoxMessage = new System.Windows.Forms.RichTextBox();
 			this.richTextBoxVersionText = new System.Windows.Forms.RichTextBox();
 			this.labelMessage = new System.Windows.Forms.Label();
-			this.labelVersonText = new System.Windows.Forms.Label();
+			this.labelVersionText = new System.Windows.Forms.Label();
 			this.labelLatestVersion = new System.Windows.Forms.Label();
 			this.labelUpToDate = new System.Windows.Forms.Label();
 			this.labelDownload = new System.Windows.Forms.Label();
@@ -139,13 +139,13 @@ namespace LagMeter
 			this.labelMessage.TabIndex = 7;
 			this.labelMessage.Text = "Message of the Day";
 			// 
-			// labelVersonText
+			// labelVersionText
 			// 
-			this.labelVersonText.Location = new System.Drawing.Point(16, 80);
-			this.labelVersonText.Name = "labelVersonText";
-			this.labelVersonText.Size = new System.Drawing.Size(100, 16);
-			this.labelVersonText.TabIndex = 8;
-			this.labelVersonText.Text = "Update News";
+			this.labelVersionText.Location = new System.Drawing.Point(16, 80);
+			this.labelVersionText.Name = "labelVersionText";
+			this.labelVersionText.Size = new System.Drawing.Size(100, 16);
+			this.labelVersionText.TabIndex = 8;
+			this.labelVersionText.Text = "Update News";
 			// 
 			// labelLatestVersion
 			// 
@@ -185,7 +185,7 @@ namespace LagMeter
 			this.Controls.Add(this.labelDownload);
 			this.Controls.Add(this.labelUpToDate);
 			this.Controls.Add(this.labelLatestVersion);
-			this.Controls.Add(this.labelVersonText);
+			this.Controls.Add(this.labelVersionText);
 			this.Controls.Add(this.labelMessage);
 			this.Controls.Add(this.richTextBoxVersionText);
 			this.Controls.Add(this.richTextBoxMessage);
